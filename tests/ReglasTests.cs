@@ -1,0 +1,71 @@
+using Alpha.ProcesoExcelSufijos.DA;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Xunit;
+
+namespace Alpha.ProcesoExcelSufijos.Tests
+{
+    public class ReglasTests
+    {
+        private static NcmModel Modelo()
+        {
+            return new NcmModel
+            {
+                Ncm = "6109.10.00.100K",
+                Sufijos = new[] { "AA", "ZA", "TA01", "TA02", "TA00", "CU01" }.Select(s => new Sufijo { SUFIJO = s }).ToList(),
+                CamposSufijos = new List<CampoSufijo>
+                {
+                    new CampoSufijo { Sufijo = "AA", Columna = "Marca" },
+                    new CampoSufijo { Sufijo = "ZA", Columna = "Cantidad" },
+                    new CampoSufijo { Sufijo = "TA01", Columna = "Tela", ValoresVerdaderos = new List<string> { "algodón" } },
+                    new CampoSufijo { Sufijo = "TA02", Columna = "Tela", MatcheoValoresVerdaderos = MatcheoValoresVerdaderos.Contiene, ValoresVerdaderos = new List<string> { "POLI" } },
+                    new CampoSufijo { Sufijo = "TA00", PorDefecto = true },
+                    new CampoSufijo { Sufijo = "CU01", Columna = "Material", ValoresVerdaderos = new List<string> { "CUERO" } },
+                },
+            };
+        }
+
+        [Fact]
+        public void GenerarSufijosAplicaCadaRegla()
+        {
+            var tabla = new DataTable();
+            foreach ( var columna in new[] { "Marca", "Cantidad", "Tela", "Material" } )
+            {
+                tabla.Columns.Add(columna, typeof(string));
+            }
+            var generador = new GeneradorSufijos(new[] { Modelo() });
+            Assert.True(generador.TieneNcmModel("6109.10.00.100K"));
+            Assert.False(generador.TieneNcmModel("8471.30.12.000A"));
+            // Exact match ignores accents and case; the largest number wins, in Argentine format.
+            Assert.Equal("AA(Acme)-ZA(001235)-TA01-", generador.GenerarSufijos("6109.10.00.100K", tabla.Rows.Add("Acme", "1.234,5 y 15", "ALGODON", "plastico")));
+            // Contains, no number, and a second group matched.
+            Assert.Equal("AA(Acme)-ZA(000000)-TA02-CU01-", generador.GenerarSufijos("6109.10.00.100K", tabla.Rows.Add("Acme", "", "mezcla Poliéster", "cuero")));
+            // Nothing matches: the group's default, and nothing for a group without one.
+            Assert.Equal("AA()-ZA(000003)-TA00-", generador.GenerarSufijos("6109.10.00.100K", tabla.Rows.Add("", "2,5", "lana", "")));
+        }
+
+        [Fact]
+        public void ValidoExigeColumnasYValoresSalvoPorDefecto()
+        {
+            Assert.True(Modelo().Valido());
+            Assert.False(new NcmModel { Ncm = " " }.Valido());
+
+            var sinColumna = Modelo();
+            sinColumna.CamposSufijos[1].Columna = null;
+            Assert.False(sinColumna.Valido());
+
+            var sinMapeo = Modelo();
+            sinMapeo.CamposSufijos.RemoveAt(0);
+            Assert.False(sinMapeo.Valido());
+
+            var sinValores = Modelo();
+            sinValores.CamposSufijos[5].ValoresVerdaderos = new List<string>();
+            Assert.False(sinValores.Valido());
+
+            var sinValoresConDefecto = Modelo();
+            sinValoresConDefecto.CamposSufijos[3].ValoresVerdaderos = null;
+            Assert.True(sinValoresConDefecto.Valido());
+        }
+    }
+}
