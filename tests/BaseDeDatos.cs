@@ -4,6 +4,8 @@ using System;
 using System.IO;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Alpha.ProcesoExcelSufijos.Tests
 {
     /// <summary>

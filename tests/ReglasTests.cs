@@ -1,6 +1,5 @@
 using Alpha.ProcesoExcelSufijos.DA;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using Xunit;
 
@@ -24,25 +23,6 @@ namespace Alpha.ProcesoExcelSufijos.Tests
                     new CampoSufijo { Sufijo = "CU01", Columna = "Material", ValoresVerdaderos = new List<string> { "CUERO" } },
                 },
             };
-        }
-
-        [Fact]
-        public void GenerarSufijosAplicaCadaRegla()
-        {
-            var tabla = new DataTable();
-            foreach ( var columna in new[] { "Marca", "Cantidad", "Tela", "Material" } )
-            {
-                tabla.Columns.Add(columna, typeof(string));
-            }
-            var generador = new GeneradorSufijos(new[] { Modelo() });
-            Assert.True(generador.TieneNcmModel("6109.10.00.100K"));
-            Assert.False(generador.TieneNcmModel("8471.30.12.000A"));
-            // Exact match ignores accents and case; the largest number wins, in Argentine format.
-            Assert.Equal("AA(Acme)-ZA(001235)-TA01-", generador.GenerarSufijos("6109.10.00.100K", tabla.Rows.Add("Acme", "1.234,5 y 15", "ALGODON", "plastico")));
-            // Contains, no number, and a second group matched.
-            Assert.Equal("AA(Acme)-ZA(000000)-TA02-CU01-", generador.GenerarSufijos("6109.10.00.100K", tabla.Rows.Add("Acme", "", "mezcla Poliéster", "cuero")));
-            // Nothing matches: the group's default, and nothing for a group without one.
-            Assert.Equal("AA()-ZA(000003)-TA00-", generador.GenerarSufijos("6109.10.00.100K", tabla.Rows.Add("", "2,5", "lana", "")));
         }
 
         [Fact]

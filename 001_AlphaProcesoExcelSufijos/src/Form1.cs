@@ -98,6 +98,21 @@ namespace Alpha.ProcesoExcelSufijos
             }
         }
 
+        /// <summary>
+        /// Returns func's result, or what onError returns for the exception func threw.
+        /// </summary>
+        private static T TryCatch<T>(Func<T> func, Func<Exception, T> onError)
+        {
+            try
+            {
+                return func();
+            }
+            catch ( Exception ex )
+            {
+                return onError(ex);
+            }
+        }
+
         private DataTable ImportarExcel(string pathExcel)
         {
             var importadorExcel = new ImportadorExcel(openFileDialog1.FileName);
@@ -134,14 +149,14 @@ namespace Alpha.ProcesoExcelSufijos
                 var ncmsInvalidos = new HashSet<string>();
                 foreach ( DataRow item in dataTable.Rows )
                 {
-                    // The cell must hold a string. An empty cell (DBNull) makes the cast throw and
-                    // ends the whole run.
+                    // The cell must hold a string. ImportadorExcel gives an empty cell as an empty
+                    // string, which ValidarNcm rejects.
                     var valorNcm = (string)item[ncm];
                     // Each distinct code is checked once. Both valid and invalid results are
                     // cached, so repeated codes cost no extra lookups.
                     if ( !ncmsValidos.ContainsKey(valorNcm) && !ncmsInvalidos.Contains(valorNcm) )
                     {
-                        if ( daSintia.ValidarNcm(valorNcm , ref descripcionNcm ) )
+                        if ( daSintia.ValidarNcm(valorNcm , out descripcionNcm ) )
                         {
                             ncmsValidos.Add(valorNcm, descripcionNcm);
                         }
@@ -215,7 +230,7 @@ namespace Alpha.ProcesoExcelSufijos
                             progressDialog.ActualizarProgressBar(++i);
                             continue;
                         }
-                        if ( daSintia.ValidarNcm(ncm , ref key))
+                        if ( daSintia.ValidarNcm(ncm , out key))
                         {
                             ncmsValidos.Add(ncm, key);
                         }
