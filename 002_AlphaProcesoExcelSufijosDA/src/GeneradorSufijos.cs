@@ -80,7 +80,7 @@ namespace Alpha.ProcesoExcelSufijos.DA
                     {
                         // Argentine format is tried first ("1.234,5" = 1234.5). Invariant culture
                         // is the fallback.
-                        if (decimal.TryParse(item.Value, NumberStyles.Number, culturaArg, out decimal numero) && numero > numeroMaximo)
+                        if (decimal.TryParse(item.Value, NumberStyles.Number, culturaArg, out decimal numero))
                         {
                             if (numero > numeroMaximo)
                             {
