@@ -43,13 +43,14 @@ namespace Alpha.Stubs.SqlServer
             {
                 using ( var conexion = Abrir() )
                 {
+                    var sesion = new Sesion(this, conexion);
                     new SqliteCommand("CREATE TABLE procedimientos_stub (nombre TEXT PRIMARY KEY, cuerpo TEXT)", conexion).ExecuteNonQuery();
                     foreach ( var script in new[] { "Sintia.sql", "datos.sql" } )
                     {
                         var texto = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, script));
                         foreach ( var lote in Regex.Split(texto, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase).Where(l => l.Trim() != "") )
                         {
-                            using ( var reader = new Sesion(this, conexion).Ejecutar(lote, new Dictionary<string, object>()) )
+                            using ( var reader = sesion.Ejecutar(lote, new Dictionary<string, object>()) )
                             {
                                 while ( reader.NextResult() ) { }
                             }

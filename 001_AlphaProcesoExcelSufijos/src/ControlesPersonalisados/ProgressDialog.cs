@@ -47,7 +47,7 @@ namespace Alpha.ControlesPersonalisados
 
         public void ActualizarProgressBar(int valor)
         {
-            EnHiloDelDialogo(() => progressBar1.Value = Math.Min(valor, progressBar1.Maximum));
+            EnHiloDelDialogo(() => progressBar1.Value = valor);
         }
 
         public void Cerrar()
