@@ -71,6 +71,9 @@ namespace Alpha.ProcesoExcelSufijos.Tests
             {
                 Program.ConnectionString = db.ConnectionString;
                 var dataTable = new ImportadorExcel(excel).GetDataTable();
+                // A blank row and an empty cell as a DataTable holds them (DBNull).
+                dataTable.Rows.Add(dataTable.NewRow());
+                dataTable.Rows[8]["Material"] = DBNull.Value;
                 var form1 = new Form1();
                 var progreso = new ProgressDialog("", FormStartPosition.CenterScreen);
                 Func<string, object[], object> llamar = (metodo, args) => typeof(Form1).GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form1, args);

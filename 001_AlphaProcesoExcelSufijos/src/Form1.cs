@@ -149,9 +149,8 @@ namespace Alpha.ProcesoExcelSufijos
                 var ncmsInvalidos = new HashSet<string>();
                 foreach ( DataRow item in dataTable.Rows )
                 {
-                    // The cell must hold a string. ImportadorExcel gives an empty cell as an empty
-                    // string, which ValidarNcm rejects.
-                    var valorNcm = (string)item[ncm];
+                    // An empty cell (DBNull) gives an empty string, which ValidarNcm rejects.
+                    var valorNcm = item[ncm].ToString();
                     // Each distinct code is checked once. Both valid and invalid results are
                     // cached, so repeated codes cost no extra lookups.
                     if ( !ncmsValidos.ContainsKey(valorNcm) && !ncmsInvalidos.Contains(valorNcm) )
@@ -219,8 +218,8 @@ namespace Alpha.ProcesoExcelSufijos
                 {
                     // These column names come from the settings ProcesarNcms saved, so this must
                     // run only after the user confirmed the column selection.
-                    var ncm = (string)item[Properties.Settings.Default.ColumnaNCM];
-                    var nroArt = (string)item[Default.ColumnaNroArticulo];
+                    var ncm = item[Properties.Settings.Default.ColumnaNCM].ToString();
+                    var nroArt = item[Default.ColumnaNroArticulo].ToString();
                     // Codes are validated again here with a fresh cache. Rows with invalid codes
                     // are skipped but still advance the progress bar.
                     if ( !ncmsValidos.TryGetValue(ncm , out var key ))

@@ -115,9 +115,8 @@ namespace Alpha.ProcesoExcelSufijos.DA
                 {
                     foreach (CampoSufijo campoSufijo in campoSufijos.Where(c => c.Columna == columna.ColumnName))
                     {
-                        // A non-string cell value makes this cast throw, and a DBNull value does
-                        // too.
-                        string valor = (string)dataRow[columna.ColumnName] ?? "";
+                        // An empty cell (DBNull) gives an empty string.
+                        string valor = dataRow[columna.ColumnName].ToString();
                         // Accents are removed and the text upper-cased on both sides, so the
                         // comparison ignores accents and case.
                         valor = valor.SacarTildes().ToUpper();
