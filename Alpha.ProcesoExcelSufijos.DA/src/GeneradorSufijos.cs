@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -164,8 +163,7 @@ namespace Alpha.ProcesoExcelSufijos.DA
                 }
             }
             stringBuilder.Append("-");
-            string result = stringBuilder.ToString();
-            return result;
+            return stringBuilder.ToString();
         }
     }
 }

@@ -1,4 +1,3 @@
-using Alpha.ProcesoExcelSufijos.DA;
 using System;
 using System.Collections.Generic;
 using System.Linq;
