@@ -115,9 +115,8 @@ namespace Alpha.ProcesoExcelSufijos
 
         private DataTable ImportarExcel(string pathExcel)
         {
-            var importadorExcel = new ImportadorExcel(openFileDialog1.FileName);
-            var dataTable = importadorExcel.GetDataTable();
-            return dataTable;
+            var importadorExcel = new ImportadorExcel(pathExcel);
+            return importadorExcel.GetDataTable();
         }
 
         private (bool ok, List<NcmModel> ncms, IEnumerable<string> invalidos) ProcesarNcms(DataTable dataTable, ProgressDialog progressDialog)
@@ -218,7 +217,7 @@ namespace Alpha.ProcesoExcelSufijos
                 {
                     // These column names come from the settings ProcesarNcms saved, so this must
                     // run only after the user confirmed the column selection.
-                    var ncm = item[Properties.Settings.Default.ColumnaNCM].ToString();
+                    var ncm = item[Default.ColumnaNCM].ToString();
                     var nroArt = item[Default.ColumnaNroArticulo].ToString();
                     // Codes are validated again here with a fresh cache. Rows with invalid codes
                     // are skipped but still advance the progress bar.
